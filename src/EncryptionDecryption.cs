@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace AttendanceSolution.Class
 {
-    class EncryptionDecryption
+    public class EncryptionDecryption
     {
 
         // Encrypt a string into a string using a password 

@@ -131,7 +131,7 @@ namespace AttendanceSolution.Class
                         int EmpGid = 0;
                         int Status = 1;
                         DataTable dtTemp1 = new DataTable();
-                        dtTemp1 = getEmployee(dr["EmpId"].ToString());
+                        dtTemp1 = getAllEmployee(dr["EmpId"].ToString());
                         if (dtTemp1.Rows.Count > 0)
                         {
                             EmpGid = Convert.ToInt32(dtTemp1.Rows[0]["EmpGid"]);
