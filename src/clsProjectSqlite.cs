@@ -2,6 +2,7 @@ using AttendanceSolution.DBConnection;
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 namespace AttendanceSolution.Class
@@ -31,10 +32,14 @@ namespace AttendanceSolution.Class
 
                         int EmpGid = 0;
                         DataTable dt = new DataTable();
-                        dt = getEmployee(dr["EmpId"].ToString());
+                        dt = getAllEmployee(dr["EmpId"].ToString());
                         if (dt.Rows.Count > 0)
                         {
                             EmpGid = Convert.ToInt32(dt.Rows[0]["EmpGid"]);
+                        }
+                        else
+                        {
+                            continue;
                         }
 
                         DateTime InTime = DateTime.Today;
@@ -52,7 +57,7 @@ namespace AttendanceSolution.Class
                         }
                         AddEditAttendanceData(EmpGid, Convert.ToDateTime(dr["Date"]), InTime, OutTime, 1, "", UserId);
                     }
-                    dc.UpdateDataBase("Delete from AttendanceDataOriginal");
+                    dc.UpdateDataBase("Delete from AttendanceDataOriginal where EmpId in (select EmpId from Employee)");
                 }
                 return getAttendanceDaily(DateFrom, DateTo, UserId);
         }
@@ -247,8 +252,8 @@ namespace AttendanceSolution.Class
         }
         public DataTable getAttendanceDaily(DateTime DateFrom, DateTime DateTo, int UserId)
         {
-            string fromDate = DateFrom.ToString("yyyy/MM/dd");
-            string toDate = DateTo.ToString("yyyy/MM/dd");
+            string fromDate = DateFrom.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
+            string toDate = DateTo.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
             DateTime lateCheckTime = DateTime.Today;
             string strSQL;
             string strSQL1 = "select LateCountTime from Configuration where Id = 1";
@@ -259,7 +264,7 @@ namespace AttendanceSolution.Class
               lateCheckTime = Convert.ToDateTime(dr["LateCountTime"]);
 
             }
-            string sLateCheckTime = lateCheckTime.ToString("HH:mm");
+            string sLateCheckTime = lateCheckTime.ToString("HH:mm", CultureInfo.InvariantCulture);
             strSQL = @"SELECT 
 E.EmpId
 , E.Name
@@ -270,8 +275,8 @@ E.EmpId
 , A.AttDate
 , (strftime('%H:%M',InTime) > '"+ sLateCheckTime + "' and A.status=1) as Late "+
 "FROM Employee E LEFT OUTER JOIN Attendance A ON E.EmpGid = A.EmpGid "+
-"AND E.Status = 1 AND strftime('%Y/%m/%d', A.AttDate) "+
-"BETWEEN '"+ fromDate + "' AND '"+ toDate + "'";
+"AND strftime('%Y/%m/%d', A.AttDate) "+
+"BETWEEN '"+ fromDate + "' AND '"+ toDate + "' WHERE E.Status = 1";
            
             return dc.SelectDs(strSQL).Tables[0];
         }
@@ -299,7 +304,7 @@ E.EmpId
                 lateCheckTime = Convert.ToDateTime(dr["LateCountTime"]);
 
             }
-            string sLateCheckTime = lateCheckTime.ToString("HH:mm");
+            string sLateCheckTime = lateCheckTime.ToString("HH:mm", CultureInfo.InvariantCulture);
             strSQL = "SELECT "+
 "'' AS Month_Year "+
 ",E.EmpId " +

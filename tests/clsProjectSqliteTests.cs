@@ -2,19 +2,26 @@ using AttendanceSolution.Class;
 using AttendanceSolution.DBConnection;
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
 
 // Each test starts on a fresh Attendance.db; xunit runs the tests of one class one after another.
-public class clsProjectSqliteTests
+public class clsProjectSqliteTests : IDisposable
 {
     clsProjectSqlite project = new clsProjectSqlite();
     DateTime day = new DateTime(2026, 12, 1);
+    CultureInfo culture = CultureInfo.CurrentCulture;
 
     public clsProjectSqliteTests()
     {
         File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Attendance.db"));
+    }
+
+    public void Dispose()
+    {
+        CultureInfo.CurrentCulture = culture;
     }
 
     int AddEmployee(string empId, int status)
@@ -66,11 +73,21 @@ public class clsProjectSqliteTests
     public void AttendanceImportStoresTheTimeClockRows()
     {
         AddEmployee("E1", 1);
+        int inactive = AddEmployee("E2", 0);
         project.AddAttendanceOriginal(1, "C1", "E1", "Ann", day, "09:05:00", "--:--:--", "T1", "T1", "D1", "D1");
+        project.AddAttendanceOriginal(2, "C2", "E2", "Bob", day, "09:10:00", "17:00:00", "T1", "T1", "D1", "D1");
+        project.AddAttendanceOriginal(3, "C3", "E3", "Cy", day, "09:20:00", "17:00:00", "T1", "T1", "D1", "D1");
         DataTable dt = project.ExecuteAttendanceProcess(day, day, 1);
         Assert.Equal("09:05:00", Row(dt, "E1")["InTime"]);
         Assert.Equal("00:00:00", Row(dt, "E1")["OutTime"]);
         Assert.Equal(day, Row(dt, "E1")["AttDate"]);
+        Assert.Equal(1, project.checkAttendance(inactive, day));
+        Assert.Equal(0, project.checkAttendance(0, day));
+
+        // E3's row waits in the import table until E3 is an employee.
+        Assert.Equal(1, Count("AttendanceDataOriginal"));
+        AddEmployee("E3", 1);
+        Assert.Equal("09:20:00", Row(project.ExecuteAttendanceProcess(day, day, 1), "E3")["InTime"]);
         Assert.Equal(0, Count("AttendanceDataOriginal"));
     }
 
@@ -93,10 +110,13 @@ public class clsProjectSqliteTests
     [Fact]
     public void DailyAttendanceMarksLateAgainstTheConfiguredTime()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("fi-FI"); // "." separates both the date's and the time's parts
         project.AddEditConfiguration(1, day.AddHours(9), day.AddHours(17), day.AddHours(9).AddMinutes(15), 1);
         project.AddEditAttendanceData(AddEmployee("E1", 1), day, day.AddHours(9).AddMinutes(15), day.AddHours(17), 1, "", 1);
         project.AddEditAttendanceData(AddEmployee("E2", 1), day, day.AddHours(9).AddMinutes(16), day.AddHours(17), 1, "", 1);
+        AddEmployee("E3", 0);
         DataTable dt = project.getAttendanceDaily(day, day, 1);
+        Assert.Equal(2, dt.Rows.Count);
         Assert.Equal(0L, Row(dt, "E1")["Late"]);
         Assert.Equal(1L, Row(dt, "E2")["Late"]);
         Assert.Equal(2, project.checkAttendanceDaily(day));
@@ -106,9 +126,10 @@ public class clsProjectSqliteTests
     [Fact]
     public void MonthlySummaryCountsPresentLateAndLeaveOfActiveEmployees()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
         project.AddEditConfiguration(1, day.AddHours(9), day.AddHours(17), day.AddHours(9), 1);
         int empGid = AddEmployee("E1", 1);
-        project.AddEditAttendanceData(empGid, day, day.AddHours(8), day.AddHours(17), 1, "", 1);
+        project.AddEditAttendanceData(empGid, day, day.AddHours(9), day.AddHours(17), 1, "", 1);
         project.AddEditAttendanceData(empGid, day.AddDays(1), day.AddHours(10), day.AddHours(17), 1, "", 1);
         project.AddEditAttendanceData(empGid, day.AddDays(2), day.AddHours(10), day.AddHours(17), 0, "", 1);
         project.AddEditAttendanceData(empGid, day.AddMonths(1), day.AddHours(10), day.AddHours(17), 1, "", 1);
