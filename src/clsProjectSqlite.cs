@@ -351,7 +351,7 @@ E.EmpId
         {
             Hashtable htParam = new Hashtable();
           
-            string currentPayingmonth;
+            string strSql;
             if (checkConfigData(ID) == 0) // Insert Data
             {
                 htParam.Add("@ID", ID);
@@ -360,7 +360,7 @@ E.EmpId
                 htParam.Add("@LateTime", LateTime);
                 htParam.Add("@User_Id", UserId);
                 htParam.Add("@CreateDate", DateTime.Now);
-                currentPayingmonth = " INSERT INTO Configuration ([Id],[InTime],[OutTime],[LateCountTime],[CreateDate],[CreateBy]) VALUES(@ID,@InTime,@OutTime,@LateTime,@CreateDate,@User_Id)";
+                strSql = " INSERT INTO Configuration ([Id],[InTime],[OutTime],[LateCountTime],[CreateDate],[CreateBy]) VALUES(@ID,@InTime,@OutTime,@LateTime,@CreateDate,@User_Id)";
             }
             else
             {
@@ -371,9 +371,9 @@ E.EmpId
                 htParam.Add("@User_Id", UserId);
                 htParam.Add("@CreateDate", DateTime.Now);
 
-                currentPayingmonth = "UPDATE Configuration  SET [InTime]=@InTime,[OutTime]=@OutTime,[LateCountTime]=@LateTime,[UPDATEDate]=@CreateDate,UpdateBy=@User_Id where  ID=@ID";
+                strSql = "UPDATE Configuration  SET [InTime]=@InTime,[OutTime]=@OutTime,[LateCountTime]=@LateTime,[UPDATEDate]=@CreateDate,UpdateBy=@User_Id where  ID=@ID";
             }
-            return dc.ExecuteNonQuery(currentPayingmonth, htParam);
+            return dc.ExecuteNonQuery(strSql, htParam);
         }
         public int checkConfigData( int ID)
         {
@@ -508,8 +508,8 @@ E.EmpId
         public int checkHolidayData(string month, int year)
         {
             int valExists = 0;
-            string currentPayingmonth = "select  count(1) from MonthlyHolidays where strftime('%Y-%m', MonthYear)='" + year + "-" + EscapeSql(month) + "'";
-            DataTable dt = dc.SelectDs(currentPayingmonth).Tables[0];
+            string strSql = "select  count(1) from MonthlyHolidays where strftime('%Y-%m', MonthYear)='" + year + "-" + EscapeSql(month) + "'";
+            DataTable dt = dc.SelectDs(strSql).Tables[0];
             if (dt.Rows.Count > 0)
             {
                 valExists = Convert.ToInt32(dt.Rows[0][0]);
