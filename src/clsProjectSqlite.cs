@@ -107,10 +107,10 @@ namespace AttendanceSolution.Class
             }
             return valExists;
         }
-        public int checkEmpStatus(int empId)
+        public int checkEmpStatus(int EmpGid)
         {
             int checkStatus = 0;
-            string sqlStr = "select Status from Employee where EmpGid=" + empId + ";";
+            string sqlStr = "select Status from Employee where EmpGid=" + EmpGid + ";";
             DataTable dt = dc.SelectDs(sqlStr).Tables[0];
             if (dt.Rows.Count > 0)
             {
@@ -400,19 +400,19 @@ E.EmpId
             strSQL = "UPDATE [user]  SET Pasward =@password where UserId=@User_Id";
             return dc.ExecuteNonQuery(strSQL, htParam);
         }
-        public DataTable getEmployee(string s)
+        public DataTable getEmployee(string EmpId)
         {
-            string strSql = "SELECT * from Employee where EmpId='"+EscapeSql(s)+"' and status=1";
+            string strSql = "SELECT * from Employee where EmpId='"+EscapeSql(EmpId)+"' and status=1";
             return dc.SelectDs(strSql).Tables[0];
         }
-        public DataTable getAllEmployee(string s)
+        public DataTable getAllEmployee(string EmpId)
         {
-            string strSql = "SELECT * from Employee where EmpId='" + EscapeSql(s) + "'";
+            string strSql = "SELECT * from Employee where EmpId='" + EscapeSql(EmpId) + "'";
             return dc.SelectDs(strSql).Tables[0];
         }
-        public DataTable checkLogin(string userId, string passward)
+        public DataTable checkLogin(string userName, string password)
         {
-            string sSQL = "select UserId,UserName,Pasward,IsAdmin from user  where  UserName='" + EscapeSql(userId) + "' and  Pasward='" + EscapeSql(passward) + "'";
+            string sSQL = "select UserId,UserName,Pasward,IsAdmin from user  where  UserName='" + EscapeSql(userName) + "' and  Pasward='" + EscapeSql(password) + "'";
             return dc.SelectDs(sSQL).Tables[0];
         }
         public DataTable getEmployeeAll(int UserId)
