@@ -31,8 +31,7 @@ namespace AttendanceSolution.Class
                     {
 
                         int EmpGid = 0;
-                        DataTable dt = new DataTable();
-                        dt = getAllEmployee(dr["EmpId"].ToString());
+                        DataTable dt = getAllEmployee(dr["EmpId"].ToString());
                         if (dt.Rows.Count > 0)
                         {
                             EmpGid = Convert.ToInt32(dt.Rows[0]["EmpGid"]);
@@ -120,9 +119,7 @@ namespace AttendanceSolution.Class
         }
         private string stringDate(DateTime dt)
         {
-            string outDate = "";
-            outDate = dt.Year + "-" + dt.Month + "-" + dt.Day;
-            return outDate;
+            return dt.Year + "-" + dt.Month + "-" + dt.Day;
         }
         public DataTable ExecuteEmployeeProcess(int UserId)
         {
@@ -135,8 +132,7 @@ namespace AttendanceSolution.Class
 
                         int EmpGid = 0;
                         int Status = 1;
-                        DataTable dtTemp1 = new DataTable();
-                        dtTemp1 = getAllEmployee(dr["EmpId"].ToString());
+                        DataTable dtTemp1 = getAllEmployee(dr["EmpId"].ToString());
                         if (dtTemp1.Rows.Count > 0)
                         {
                             EmpGid = Convert.ToInt32(dtTemp1.Rows[0]["EmpGid"]);
@@ -257,8 +253,7 @@ namespace AttendanceSolution.Class
             DateTime lateCheckTime = DateTime.Today;
             string strSQL;
             string strSQL1 = "select LateCountTime from Configuration where Id = 1";
-            DataTable dt = new DataTable();
-            dt = dc.SelectDs(strSQL1).Tables[0];
+            DataTable dt = dc.SelectDs(strSQL1).Tables[0];
             foreach (DataRow dr in dt.Rows)
             {
               lateCheckTime = Convert.ToDateTime(dr["LateCountTime"]);
@@ -297,8 +292,7 @@ E.EmpId
             DateTime lateCheckTime = DateTime.Today;
             string strSQL;
             string strSQL1 = "select LateCountTime from Configuration where Id = 1";
-            DataTable dt = new DataTable();
-            dt = dc.SelectDs(strSQL1).Tables[0];
+            DataTable dt = dc.SelectDs(strSQL1).Tables[0];
             foreach (DataRow dr in dt.Rows)
             {
                 lateCheckTime = Convert.ToDateTime(dr["LateCountTime"]);
@@ -417,7 +411,6 @@ E.EmpId
         }
         public DataTable getEmployeeAll(int UserId)
         {
-            Hashtable htParam = new Hashtable();
             string sqlStr = "Select EmpId,Name,StatusName,CardNo from  Employee   ORDER BY EmpId ";
             return dc.SelectDs(sqlStr).Tables[0];
         }
